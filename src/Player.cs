@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
@@ -712,7 +711,7 @@ public class Player : MonoBehaviour, IDamagable
     /// Consumes number units only if enough are held; on failure nothing changes and a hint is
     /// shown.
     /// </summary>
-    public bool GetMaterial(ItemType type, int number)
+    public bool GetMaterial(ItemType type, int number = 1)
     {
         if(!materials.ContainsKey(type))
         {
@@ -735,7 +734,7 @@ public class Player : MonoBehaviour, IDamagable
         }
         return true;
     }
-    public bool CheckForMaterial(ItemType type, int number)
+    public bool CheckForMaterial(ItemType type, int number = 1)
     {
         if(!materials.ContainsKey(type))
         {
