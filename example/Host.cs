@@ -79,6 +79,10 @@ public static class Host
         {
             Console.WriteLine($"open {open}");
         }
+        foreach (string held in new[] { "HeldTaser", "HeldReparer" }.Where(s => Shown(s) != null))
+        {
+            Console.WriteLine($"holding {held}");
+        }
         foreach (TMP_Text text in Shown<TMP_Text>().Where(t => t.text != ""))
         {
             Console.WriteLine($"shows {text.name}: {text.text}");
@@ -87,6 +91,7 @@ public static class Host
         {
             Console.WriteLine($"playing {clip}");
         }
+        Console.WriteLine($"cursor {(Cursor.visible ? "free" : "locked")}");
         Console.WriteLine($"sky rotation {RenderSettings.skybox?.GetFloat("_Rotation"):0.#}");
         Camera camera = Camera.main;
         if (camera == null) { return; }

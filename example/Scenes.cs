@@ -85,7 +85,7 @@ public static class Scenes
         g.layer = EnemyLayer;
         g.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
         Enemy enemy = g.AddComponent<Enemy>().Set("agent", g.GetComponent<NavMeshAgent>())
-            .Set("viewDistance", 8f).Set("viewWidth", 1f).Set("visionStartOffset", 0.5f);
+            .Set("viewDistance", 5f).Set("viewWidth", 0.5f).Set("visionStartOffset", 0.5f);
         foreach (string body in new[] { "e2", "e3", "e4", "e5" })
         {
             GameObject b = Make(body, 0, 0, 0, g.transform, false);
@@ -114,8 +114,8 @@ public static class Scenes
         reparer.AddComponent<Reparer>();
         GameObject music = Make("Music", 0, 0, 0, camera.transform);
         music.AddComponent<BackgroundMusicPLayer>().Set("audioSource", music.AddComponent<AudioSource>())
-            .Set("cockpitMusic", new List<AudioClip> { Clip("cockpit-track", 90) })
-            .Set("outsideMusic", new List<AudioClip> { Clip("outside-track", 90) });
+            .Set("cockpitMusic", new List<AudioClip> { Clip("cockpit-track", 150) })
+            .Set("outsideMusic", new List<AudioClip> { Clip("outside-track", 150) });
         AudioSource monologue = Make("Monologue", 0, 0, 0, camera.transform).AddComponent<AudioSource>();
         Transform ui = Make("UI", 0, 0, 0, g.transform).transform;
         Slider health = Make("HealthBar", 0, 0, 0, ui).AddComponent<Slider>().Set("maxValue", 100f);
