@@ -98,7 +98,7 @@ public static class Host
         Vector3 eye = camera.transform.position, look = camera.transform.forward;
         float Yaw(Vector3 v) => MathF.Atan2(v.x, v.z) * 180 / MathF.PI;
         float Bearing(Vector3 to) => (Yaw(to) - Yaw(look) + 540) % 360 - 180;
-        Console.WriteLine($"player at {camera.transform.parent.position}, facing {Yaw(look):0}, pitch {-MathF.Asin(look.y) * 180 / MathF.PI:0}");
+        Console.WriteLine($"player at {camera.transform.parent.position}, facing {MathF.Round(Yaw(look)) + 0f}, pitch {MathF.Round(-MathF.Asin(look.y) * 180 / MathF.PI) + 0f}");
         if (Physics.Raycast(eye, look, out RaycastHit hit, 100, ~0, QueryTriggerInteraction.Collide))
         {
             Console.WriteLine($"aim {hit.collider.name} at {hit.distance:0.0} m");
@@ -109,7 +109,7 @@ public static class Host
             Light light = g.GetComponent<Light>();
             if (to.magnitude <= 20 && Math.Abs(Bearing(to)) <= 60)
             {
-                Console.WriteLine($"see {g.name} at {to.magnitude:0.0} m, bearing {Bearing(to):0}" + (light != null ? $", light {light.intensity:0.##}" : ""));
+                Console.WriteLine($"see {g.name} at {to.magnitude:0.0} m, bearing {MathF.Round(Bearing(to)) + 0f}" + (light != null ? $", light {light.intensity:0.##}" : ""));
             }
         }
     }

@@ -189,6 +189,7 @@ namespace UnityEngine.InputSystem
         private readonly List<string> bindings = new List<string>();
         private readonly Dictionary<string, Vector2> parts = new Dictionary<string, Vector2>();
         private Vector2 vector;
+        private object inProgress;
 
         public string name { get; }
         public event Action<CallbackContext> performed, canceled;
@@ -219,12 +220,22 @@ namespace UnityEngine.InputSystem
         public CompositeSyntax AddCompositeBinding(string composite) => new CompositeSyntax { action = this };
 
         public void Enable() { if (!enabledActions.Contains(this)) { enabledActions.Add(this); } }
-        public void Disable() { enabledActions.Remove(this); }
+
+        /// <summary>Disabling an action that is in progress cancels it.</summary>
+        public void Disable()
+        {
+            if (enabledActions.Remove(this) && inProgress != null)
+            {
+                vector = Vector2.zero;
+                Fire(false, inProgress is Vector2 ? (object)Vector2.zero : 0f);
+            }
+        }
 
         private static bool Bound(string path, string control) => path.EndsWith("/" + control);
 
         private void Fire(bool perform, object value)
         {
+            inProgress = perform ? value : null;
             (perform ? performed : canceled)?.Invoke(new CallbackContext { value = value });
         }
 
