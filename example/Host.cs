@@ -13,6 +13,8 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
+    private static readonly string[] Keys = { "e", "w", "a", "s", "d", "leftShift", "c", "1", "2", "leftButton" };
+
     public static void Main(string[] args)
     {
         int seed = args.Length == 2 && args[0] == "--seed" ? int.Parse(args[1]) : 1;
@@ -37,18 +39,18 @@ public static class Host
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) { return; }
-        float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+        bool Number(int i, out float value) => float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         switch (w[0])
         {
-            case "press" when w.Length == 2:
-            case "release" when w.Length == 2:
+            case "press" when w.Length == 2 && Keys.Contains(w[1]):
+            case "release" when w.Length == 2 && Keys.Contains(w[1]):
                 InputAction.Set(w[1], w[0] == "press");
                 break;
-            case "look" when w.Length == 3:
-                InputAction.MoveMouse(new Vector2(F(1), F(2)));
+            case "look" when w.Length == 3 && Number(1, out float dx) && Number(2, out float dy):
+                InputAction.MoveMouse(new Vector2(dx, dy));
                 break;
-            case "wait" when w.Length == 2:
-                for (int i = (int)Math.Round(F(1) / Time.fixedDeltaTime); i > 0 && !Engine.Quitting; i--) { Engine.Frame(); }
+            case "wait" when w.Length == 2 && Number(1, out float seconds):
+                for (int i = (int)Math.Round(seconds / Time.fixedDeltaTime); i > 0 && !Engine.Quitting; i--) { Engine.Frame(); }
                 break;
             case "click" when w.Length == 2:
                 Button button = Shown<Button>().FirstOrDefault(b => b.name == w[1]);

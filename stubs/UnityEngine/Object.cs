@@ -47,8 +47,6 @@ namespace UnityEngine
         {
             return Engine.Clone(original, null, go => { go.transform.localPosition = position; go.transform.localRotation = rotation; });
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -73,7 +71,6 @@ namespace UnityEngine
             components.Add(c);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !destroyed && !asset && activeSelfValue && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
@@ -139,7 +136,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -159,13 +155,14 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal int startedIn;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine { routine = routine, owner = this };
+            Coroutine c = new Coroutine { routine = routine, owner = this, startedIn = Engine.frameCount };
             if (routine.MoveNext()) { Engine.coroutines.Add(c); }
             return c;
         }
@@ -240,7 +237,7 @@ namespace UnityEngine
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

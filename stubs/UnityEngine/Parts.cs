@@ -154,7 +154,7 @@ namespace UnityEngine.UIElements
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { Left, Center, MidlineLeft }
+    public enum TextAlignmentOptions { Center, MidlineLeft }
 
     /// <summary>Prints its text on standard output when it changes while the object is active.</summary>
     public class TMP_Text : UnityEngine.Behaviour
@@ -177,7 +177,7 @@ namespace TMPro
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
 
     /// <summary>
     /// An action and its bindings, fired from the controls the host presses by their Unity names.
