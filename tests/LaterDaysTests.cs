@@ -110,7 +110,7 @@ public class LaterDaysTests
         Assert.DoesNotContain("EndScreen", hiding);
         Assert.Contains("shows Task(Clone): Repare", hiding);
         Assert.Contains("sound monologue-end", mending);
-        Assert.Contains("sound explosion", mending);
+        Assert.InRange(mending.IndexOf("sound explosion"), mending.IndexOf("sound monologue-end") + 1, mending.Length);
         Assert.Contains("open EndScreen", mending);
         Assert.Contains("open EndElements", mending);
         play.Run("click Exit");
