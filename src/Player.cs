@@ -374,7 +374,7 @@ public class Player : MonoBehaviour, IDamagable
         rigidbody.AddForce(forceDir);
 
 
-        Vector3 horizontalVelocity = new Vector3(rigidbody.linearVelocity.x, 0, rigidbody.linearVelocity.z);
+        Vector3 horizontalVelocity = new Vector3(currentVelocity.x, 0, currentVelocity.z);
         float horizontalSpeed = horizontalVelocity.magnitude;
 
         // Speed limits override in order: crouch wins over sprint when both are held.
@@ -415,8 +415,7 @@ public class Player : MonoBehaviour, IDamagable
             }
         }
 
-        // Only horizontal speed is capped, using the velocity after this step's force, so the
-        // limit holds.
+        // Only horizontal speed is capped, using the velocity read before this step's force.
         if (horizontalSpeed > maxSpeed)
         {
             Vector3 limitedHorizontalVelocity = horizontalVelocity.normalized * maxSpeed;

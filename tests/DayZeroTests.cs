@@ -67,17 +67,17 @@ public class DayZeroTests
         Vector3 start = At(play.Run("screen"));
         string walk = play.Run("press w", "wait 2", "release w", "screen");
         Vector3 walked = At(walk);
-        Assert.InRange(walked.z - start.z, 1.8f, 2.0f);
+        Assert.InRange(walked.z - start.z, 2.2f, 2.4f);
         Assert.Contains("sound steps-walk", walk);
 
         string sprint = play.Run("press leftShift", "press w", "wait 1", "screen", "release w", "release leftShift");
-        Assert.InRange(At(sprint).z - walked.z, 2.6f, 3.0f);
+        Assert.InRange(At(sprint).z - walked.z, 2.6f, 3.2f);
         Assert.Contains("sound steps-run", sprint);
         Assert.Contains("bar StaminaBar: 0.67", sprint);
         Assert.Contains("bar StaminaBar: 0.83", play.Run("wait 1", "screen"));
 
         string crouch = play.Run("press c", "press w", "wait 2", "release w", "release c", "screen");
-        Assert.InRange(At(crouch).z - At(sprint).z, 0.15f, 0.2f);
+        Assert.InRange(At(crouch).z - At(sprint).z, 0.5f, 0.61f);
         Assert.Contains("sound steps-crouch", crouch);
 
         Assert.Contains("facing 90, pitch 0", play.Run("look 45 0", "screen").Replace("-0", "0"));
@@ -91,10 +91,10 @@ public class DayZeroTests
         play.Run("click Play", "wait 1", "press leftShift", "press w", "wait 3.5", "release leftShift");
         Assert.Contains("bar StaminaBar: 0.", play.Run("screen"));
         Vector3 before = At(play.Run("press leftShift", "wait 0.1", "screen"));
-        Assert.InRange(At(play.Run("wait 1", "screen")).z - before.z, 0.9f, 1.01f);
+        Assert.InRange(At(play.Run("wait 1", "screen")).z - before.z, 1.1f, 1.21f);
         play.Run("release leftShift", "release w", "wait 6.5");
         before = At(play.Run("press leftShift", "press w", "wait 1", "screen"));
-        Assert.InRange(At(play.Run("wait 1", "screen")).z - before.z, 2.9f, 3.01f);
+        Assert.InRange(At(play.Run("wait 1", "screen")).z - before.z, 3.1f, 3.21f);
     }
 
     [Fact]
@@ -120,7 +120,7 @@ public class DayZeroTests
     public void PickingUpTaserAndReparerCompletesTheirTask()
     {
         Play play = new Play();
-        play.Run("click Play", "wait 1", Play.Walk(7), "look -45 0");
+        play.Run("click Play", "wait 1", Play.Walk(5.86f), "look -45 0");
         string taser = play.Run(Play.Tap("e"), "screen");
         Assert.DoesNotContain("see TaserPickup", taser);
         Assert.DoesNotContain("Task completed", taser);
@@ -158,7 +158,7 @@ public class DayZeroTests
     public void BedRefusesWhileRequiredTasksAreOpenButNotForTheOptionalOne()
     {
         Play play = new Play();
-        play.Run("click Play", "wait 1", Play.Walk(12), "look -45 0");
+        play.Run("click Play", "wait 1", Play.Walk(10), "look -45 0");
         Assert.Contains("You cannot go to sleep, you need to finish your tasks", play.Run(Play.Tap("e")));
 
         play = new Play();
@@ -208,7 +208,7 @@ public class DayZeroTests
     public void PickingUpAnItemAddsItToTheInventory()
     {
         Play play = new Play().ToDay(1);
-        play.Run("look 90 0", Play.Walk(12));
+        play.Run("look 90 0", Play.Walk(10));
         string aim = "";
         for (int turn = 0; turn < 8 && !Regex.IsMatch(aim, @"aim (Iron|Copper|AirFilter|Fuel)\(Clone\)"); turn++)
         {

@@ -38,7 +38,7 @@ public class LaterDaysTests
         Assert.DoesNotContain("Task completed", play.Run("wait 0.1"));
         Match near = Monster.Match(play.Run("look 22.5 0", "wait 8", "screen"));
         Assert.True(near.Success && float.Parse(near.Groups[1].Value) < 20);
-        string off = play.Run("look 67.5 0", Play.Walk(12), "wait 40", "look 90 0", Play.Walk(12), Play.Tap("e"));
+        string off = play.Run("look 67.5 0", Play.Walk(10), "wait 40", "look 90 0", Play.Walk(10), Play.Tap("e"));
         if (off.Contains("open DeathScreen") || !off.Contains("Task completed")) { off = play.Run("click Restart", "wait 1") + play.PlayDay(1); }
         Assert.Contains("text Timer: 0:00", off);
         Assert.Contains("Task completed", off);
@@ -121,7 +121,7 @@ public class LaterDaysTests
     public void MonstersComeToNoiseAndHitByTheDaysDamage()
     {
         Play play = new Play().ToDay(1);
-        play.Run(Play.Tap("e"), Play.Walk(3));
+        play.Run(Play.Tap("e"), Play.Walk(2.5f));
         List<int> health = new List<int>();
         for (int i = 0; i < 1000 && !health.Contains(0); i++)
         {
@@ -138,7 +138,7 @@ public class LaterDaysTests
     public void DeathFreesTheCursorAndRestartOrMainMenuFollow()
     {
         Play play = new Play().ToDay(1);
-        string dead = play.Run(Play.Tap("e"), Play.Walk(3), "wait 30", "screen");
+        string dead = play.Run(Play.Tap("e"), Play.Walk(2.5f), "wait 30", "screen");
         Assert.Contains("open DeathScreen", dead);
         Assert.Contains("cursor free", dead);
         Assert.Matches(@"HealthBar: -?\d+\n", dead);
@@ -151,7 +151,7 @@ public class LaterDaysTests
         Assert.Contains("HealthBar: 100", restarted);
         Assert.Contains("cursor locked", restarted);
 
-        Assert.Contains("open DeathScreen", play.Run(Play.Tap("e"), Play.Walk(3), "wait 30", "screen"));
+        Assert.Contains("open DeathScreen", play.Run(Play.Tap("e"), Play.Walk(2.5f), "wait 30", "screen"));
         Assert.Contains("scene MainMenu", play.Run("click MainMenu", "wait 1", "screen"));
         Assert.Contains("scene MainMap, day 0", play.Run("click Play", "wait 1", "screen"));
     }
@@ -169,7 +169,7 @@ public class LaterDaysTests
     {
         Play play = new Play();
         Assert.Contains("sound outside-track", play.Run("click Play", "wait 181"));
-        Assert.DoesNotContain("playing outside-track", play.Run(Play.Walk(7), "wait 11", "screen"));
+        Assert.DoesNotContain("playing outside-track", play.Run(Play.Walk(5.86f), "wait 11", "screen"));
         Assert.Contains("sound cockpit-track", play.Run("wait 180"));
     }
 }

@@ -41,8 +41,8 @@ public class Play
     {
         "look 0 -22.5", Hold("e", 5.1f), "look 22.5 0", Hold("e", 5.1f), "look 22.5 0", Hold("e", 5.1f),
         "look 45 0", Hold("e", 5.1f), "look 45 0", Hold("e", 5.1f), "look 0 22.5",
-        "look -45 0", Tap("e"), "look 90 0", Walk(7), "look -45 0", Tap("e"), "look 90 0", Tap("e"),
-        "look -45 0", Walk(5), "look -45 0", Tap("e"), "wait 1",
+        "look -45 0", Tap("e"), "look 90 0", Walk(5.86f), "look -45 0", Tap("e"), "look 90 0", Tap("e"),
+        "look -45 0", Walk(4.2f), "look -45 0", Tap("e"), "wait 1",
     };
 
     /// <summary>Holds E on the storage (north-west of the cockpit spawn) until it gives this item.</summary>
@@ -65,7 +65,7 @@ public class Play
                     said += Run(DayZero);
                     break;
                 case 1:
-                    said += Run(Tap("e"), "look 90 0", Walk(12), "wait 45", "look 90 0", Walk(12), Tap("e"), "look -45 0", Tap("e"));
+                    said += Run(Tap("e"), "look 90 0", Walk(10), "wait 45", "look 90 0", Walk(10), Tap("e"), "look -45 0", Tap("e"));
                     break;
                 case 2:
                     said += Loot("AirFilter") + Run("look 90 0", Hold("e", 5.1f), "look 45 0", Tap("e"));
@@ -90,8 +90,8 @@ public class Play
     {
         for (int attempt = 0; attempt < 12; attempt++)
         {
-            string hiding = Run("look 90 0", Walk(12), "wait 110", "screen");
-            string mending = hiding.Contains("open DeathScreen") ? "" : Run("look 90 0", Walk(12), Tap("2"), "look 67.5 0",
+            string hiding = Run("look 90 0", Walk(10), "wait 110", "screen");
+            string mending = hiding.Contains("open DeathScreen") ? "" : Run("look 90 0", Walk(10), Tap("2"), "look 67.5 0",
                 Tap("e"), Hold("leftButton", 5.1f), "look -22.5 0", Hold("leftButton", 4.1f), "wait 12", "screen");
             if (mending.Contains("open EndElements")) { return (hiding, mending); }
             Run("click Restart", "wait 1");

@@ -38,8 +38,10 @@ namespace UnityEngine
         public float mass = 1;
         public bool freezeRotation;
         internal readonly HashSet<Collider> touching = new HashSet<Collider>();
+        internal Vector3 force;
 
-        public void AddForce(Vector3 force) { linearVelocity += force / mass * Time.fixedDeltaTime; }
+        /// <summary>Adds to the force that the next physics step turns into velocity.</summary>
+        public void AddForce(Vector3 force) { this.force += force; }
     }
 
     public struct RaycastHit
@@ -120,12 +122,14 @@ namespace UnityEngine
         private static bool Overlap(Collider a, Collider b) =>
             a.Min.x <= b.Max.x && a.Max.x >= b.Min.x && a.Min.y <= b.Max.y && a.Max.y >= b.Min.y && a.Min.z <= b.Max.z && a.Max.z >= b.Min.z;
 
-        /// <summary>Moves each body by its velocity, then sends the trigger messages that begin and end.</summary>
+        /// <summary>Turns each body's force into velocity and moves it by that, then sends the trigger messages that begin and end.</summary>
         internal static void Step(float dt)
         {
             List<Collider> triggers = Colliders(~0, true).Where(c => c.isTrigger).ToList();
             foreach (Rigidbody body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
             {
+                body.linearVelocity += body.force / body.mass * dt;
+                body.force = Vector3.zero;
                 body.transform.position += body.linearVelocity * dt;
                 foreach (Collider own in body.gameObject.components.OfType<Collider>().Where(c => c.enabled && !c.isTrigger))
                 {
