@@ -379,11 +379,11 @@ public class Player : MonoBehaviour, IDamagable
 
         // Speed limits override in order: crouch wins over sprint when both are held.
         float maxSpeed = maxWalkSpeed;
-        if (isSprinting)
+        if (isSprinting && !isCrouching)
         {
             maxSpeed = maxRunSpeed;
-            // Every physics step while moving broadcasts noise to monsters; crouching alone
-            // broadcasts nothing.
+            // Every physics step while moving broadcasts noise to monsters; crouching broadcasts
+            // nothing.
             MonsterManager.Instance.BrodcastSoundToMonsters(new Sound(this.gameObject, runSoundRange));
 
             // Restart the clip only when it changed or ended, so the loop is not restarted each

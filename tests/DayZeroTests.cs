@@ -79,6 +79,8 @@ public class DayZeroTests
         string crouch = play.Run("press c", "press w", "wait 2", "release w", "release c", "screen");
         Assert.InRange(At(crouch).z - At(sprint).z, 0.5f, 0.61f);
         Assert.Contains("sound steps-crouch", crouch);
+        string both = play.Run("press leftShift", "press c", "press w", "wait 1", "release w", "release c", "release leftShift");
+        Assert.DoesNotContain("sound steps-run", both);
 
         Assert.Contains("facing 90, pitch 0", play.Run("look 45 0", "screen").Replace("-0", "0"));
         Assert.Contains("pitch 90", play.Run("look 0 -100", "screen"));
