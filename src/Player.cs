@@ -337,6 +337,7 @@ public class Player : MonoBehaviour, IDamagable
                     {
                         SpawnPlayerInformation("Equip reparer and hold left mouse button",true);
                         td = false;
+                        interacting = false;
                     }
                     if (td)
                     {
