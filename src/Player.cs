@@ -105,6 +105,7 @@ public class Player : MonoBehaviour, IDamagable
     private float rotationY;
     private bool interacting;
     private Coroutine interactionCoroutine;
+    private System.Action<InputAction.CallbackContext> sprintPerformed, sprintCanceled, crouchPerformed, crouchCanceled;
 
     [SerializeField]
     private AudioSource audioSource;
@@ -199,12 +200,12 @@ public class Player : MonoBehaviour, IDamagable
         inputActions.Player.Sprint.Enable();
         // Sprint can only begin once resting has cleared, which needs a full refill after
         // exhausting stamina.
-        inputActions.Player.Sprint.performed += context => { isSprinting = !resting; };
-        inputActions.Player.Sprint.canceled += context => { isSprinting = false; };
+        inputActions.Player.Sprint.performed += sprintPerformed = context => { isSprinting = !resting; };
+        inputActions.Player.Sprint.canceled += sprintCanceled = context => { isSprinting = false; };
 
         inputActions.Player.Crouch.Enable();
-        inputActions.Player.Crouch.performed += context => { isCrouching = true; bodyCollider.height = height / heightDevider; };
-        inputActions.Player.Crouch.canceled += context => { isCrouching = false; bodyCollider.height = height; };
+        inputActions.Player.Crouch.performed += crouchPerformed = context => { isCrouching = true; bodyCollider.height = height / heightDevider; };
+        inputActions.Player.Crouch.canceled += crouchCanceled = context => { isCrouching = false; bodyCollider.height = height; };
 
         inputActions.Player.Reparer.Enable();
         inputActions.Player.Reparer.performed += OnEquipReparer;
@@ -231,14 +232,12 @@ public class Player : MonoBehaviour, IDamagable
         inputActions.Player.Look.performed -= Look;
 
         inputActions.Player.Sprint.Disable();
-        // A new lambda is a different delegate from the one added, so these removals detach
-        // nothing.
-        inputActions.Player.Sprint.performed -= context => { isSprinting = !resting; };
-        inputActions.Player.Sprint.canceled -= context => { isSprinting = false; };
+        inputActions.Player.Sprint.performed -= sprintPerformed;
+        inputActions.Player.Sprint.canceled -= sprintCanceled;
 
         inputActions.Player.Crouch.Disable();
-        inputActions.Player.Crouch.performed -= context => { isCrouching = true; bodyCollider.height = height / heightDevider; };
-        inputActions.Player.Crouch.canceled -= context => { isCrouching = false; bodyCollider.height = height; };
+        inputActions.Player.Crouch.performed -= crouchPerformed;
+        inputActions.Player.Crouch.canceled -= crouchCanceled;
 
         inputActions.Player.Reparer.Disable();
         inputActions.Player.Reparer.performed -= OnEquipReparer;
