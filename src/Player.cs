@@ -753,8 +753,8 @@ public class Player : MonoBehaviour, IDamagable
 
     public void SetMaterials(Dictionary<ItemType, int> maters)
     {
-        // Stores the given dictionary itself, so later changes by either side are shared.
-        this.materials = maters;
+        // Keeps a copy, so spending or picking up does not alter the caller's saved set.
+        this.materials = new Dictionary<ItemType, int>(maters);
     }
 
     /// <summary>

@@ -138,6 +138,7 @@ public class LaterDaysTests
     public void DeathFreesTheCursorAndRestartOrMainMenuFollow()
     {
         Play play = new Play().ToDay(1);
+        Assert.Contains("Picked up", play.Run("look -22.5 0", Play.Hold("e", 4.1f), "look 22.5 0"));
         string dead = play.Run(Play.Tap("e"), Play.Walk(2.5f), "wait 30", "screen");
         Assert.Contains("open DeathScreen", dead);
         Assert.Contains("cursor free", dead);
@@ -150,6 +151,7 @@ public class LaterDaysTests
         Assert.Contains("scene MainMap, day 1", restarted);
         Assert.Contains("HealthBar: 100", restarted);
         Assert.Contains("cursor locked", restarted);
+        Assert.Empty(Play.Player.GetMaterialsCopy());
 
         Assert.Contains("open DeathScreen", play.Run(Play.Tap("e"), Play.Walk(2.5f), "wait 30", "screen"));
         Assert.Contains("scene MainMenu", play.Run("click MainMenu", "wait 1", "screen"));
